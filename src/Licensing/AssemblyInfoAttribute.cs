@@ -1,0 +1,10 @@
+using System;
+namespace Licensing
+{
+	class AssemblyInfoAttribute : Attribute
+	{
+		public AssemblyInfoAttribute( string str)
+		{
+		}
+	}
+}
