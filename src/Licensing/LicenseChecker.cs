@@ -18,7 +18,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using LumenWorks.Framework.IO.Csv;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
