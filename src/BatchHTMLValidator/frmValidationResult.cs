@@ -112,7 +112,7 @@ namespace BatchHTMLValidator
 				}
 			}
 
-			label2.Text = Localizer.Translate("Total Valid : ") + " [" + treeView1.Nodes.Count + "] " + Localizer.Translate("Total Warnings : ") + " [" + treeView2.Nodes.Count + "] " + Localizer.Translate("Total Errors : ") + " [" + treeView3.Nodes.Count + "] "+ Localizer.Translate("Total Files : ") + " [" + treeView4.Nodes.Count;
+			label2.Text = Localizer.Translate("Total Valid : ") + " [" + treeView3.Nodes.Count + "] " + Localizer.Translate("Total Warnings : ") + " [" + treeView2.Nodes.Count + "] " + Localizer.Translate("Total Errors : ") + " [" + treeView1.Nodes.Count + "] "+ Localizer.Translate("Total Files : ") + " [" + treeView4.Nodes.Count;
 		}
 		private void frmValidationResult_Load(object sender, EventArgs e)
 		{
@@ -186,7 +186,7 @@ namespace BatchHTMLValidator
 						warningIndex++;
 					}
 				}
-				GetFileText(i, selectedIsError?warningIndex:errorIndex,selectedIsError);
+				GetFileText(i, selectedIsError?warningIndex:errorIndex,!selectedIsError);
 			}
 			finally
 			{
@@ -211,6 +211,8 @@ namespace BatchHTMLValidator
 		/// </summary>
 		private void GetFileText(int index, int selectedIndex, bool isError)
 		{
+			// Shown first: Mono drops the formatting of a rich text box that is shown after it.
+			this.tabControl1.SelectedTab= tabPage5; 
 			this.richTextBox1.Text = "";
 			this.richTextBox1.SelectionStart = 0;
 			this.richTextBox1.SelectionLength = 0;
@@ -231,7 +233,7 @@ namespace BatchHTMLValidator
 			text = text.Replace("\r", "\n");
 			text = text.Replace("\n", System.Environment.NewLine);
 			string t = System.Environment.NewLine;
-			lineRegex = new Regex("\\([0-9]+[.,][0-9]+\\):[?]" + t + "|\\<[?]" + t + "|\\[[?]" + t + "|" + t);
+			lineRegex = new Regex(".*(?:\\([0-9]+[.,][0-9]+\\):[?]" + t + "|\\<[?]" + t + "|\\[[?]" + t + "|" + t + ")");
 			var matches= lineRegex.Matches(text);
 			var lineStarts = new List<int>();
 			lineStarts.Add(0);
@@ -367,7 +369,6 @@ namespace BatchHTMLValidator
 			}
 			// Moves the caret to the preselected message, or to offset 0 if none was preselected.
 			this.richTextBox1.SelectionStart = selectedPos;
-			this.tabControl1.SelectedTab= tabPage5; 
 		}
 		private void button1_Click(object sender, EventArgs e)
 		{
