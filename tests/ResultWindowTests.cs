@@ -75,6 +75,8 @@ public class ResultWindowTests
 		Ui.Run(folder, results =>
 		{
 			var page = Ui.Field<TreeView>(results, "treeView1").Nodes[0];
+			Ui.Call(results, "toolStripButton3_Click", null, EventArgs.Empty);
+			Assert.Equal("", Clipboard.GetText());
 			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "copyErrorWarningsToolStripMenuItem");
 			Assert.Equal(new Uri(Path.Combine(folder, "d.html")).AbsoluteUri, Clipboard.GetText());
 			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "saveErrorToolStripMenuItem");

@@ -273,7 +273,7 @@ namespace BatchHTMLValidator
 			// Text after the final break has no match, so it is added here. lastLine is empty when
 			// the text ends with a break.
 			int lastBreak = text.LastIndexOf(System.Environment.NewLine);
-			string lastLine = text.Substring(lastBreak + System.Environment.NewLine.Length);
+			string lastLine = lastBreak < 0 ? text : text.Substring(lastBreak + System.Environment.NewLine.Length);
 			if (lastLine != string.Empty)
 			{
 				var line= lastLine;
@@ -518,8 +518,10 @@ namespace BatchHTMLValidator
 		private void toolStripButton3_Click(object sender, EventArgs e)
 		{
 			System.Windows.Forms.Clipboard.Clear();
-			// Copies the source exactly as rebuilt for display.
-			System.Windows.Forms.Clipboard.SetText(richTextBox1.Text);
+			// Copies the source exactly as rebuilt for display. SetText refuses an empty text, so
+			// before any source is shown the clipboard is only cleared.
+			if (richTextBox1.Text != "")
+				System.Windows.Forms.Clipboard.SetText(richTextBox1.Text);
 		}
 		private void toolStripButton2_Click(object sender, EventArgs e)
 		{
