@@ -59,7 +59,7 @@ public class ResultWindowTests
 			var page = Ui.Field<TreeView>(results, "treeView1").Nodes[0];
 			string url = new Uri(Path.Combine(folder, "d.html")).AbsoluteUri;
 			Ui.SaveAs(summary, () => Ui.Call(results, "toolStripButton1_Click", null, EventArgs.Empty));
-			Ui.SaveAs(errors, () => Ui.MenuClick(results, page.TreeView, page, "copyURLToolStripMenuItem1"));
+			Ui.SaveAs(errors, () => Ui.MenuClick(results, page.TreeView, page, "saveErrorsWarningsToolStripMenuItem"));
 
 			string nl = Environment.NewLine;
 			Assert.Equal(Ui.Field<Label>(results, "label2").Text + ";;" + nl + "Total Valid : ;;" + new Uri(Path.Combine(folder, "a.html")).AbsoluteUri + nl + nl
@@ -77,9 +77,9 @@ public class ResultWindowTests
 			var page = Ui.Field<TreeView>(results, "treeView1").Nodes[0];
 			Ui.Call(results, "toolStripButton3_Click", null, EventArgs.Empty);
 			Assert.Equal("", Clipboard.GetText());
-			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "copyErrorWarningsToolStripMenuItem");
+			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "copyUrlToolStripMenuItem");
 			Assert.Equal(new Uri(Path.Combine(folder, "d.html")).AbsoluteUri, Clipboard.GetText());
-			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "saveErrorToolStripMenuItem");
+			Ui.MenuClick(results, page.TreeView, page.Nodes[2], "copyErrorsWarningsToolStripMenuItem");
 			Assert.Equal(page.Nodes[0].Text + page.Nodes[1].Text + page.Nodes[2].Text, Clipboard.GetText());
 		});
 	}

@@ -38,13 +38,13 @@ namespace BatchHTMLValidator
 		private Regex lineRegex = new Regex("\\([0-9]+[.,][0-9]+\\):");
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-		private System.Windows.Forms.ToolStripMenuItem copyURLToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem copyErrorWarningsToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem saveErrorToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem copyURLToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem openUrlToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem copyUrlToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem copyErrorsWarningsToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem saveErrorsWarningsToolStripMenuItem;
 		private RichTextBox details_tb;
 		private System.Windows.Forms.Label lblFile;
-		private System.Windows.Forms.ToolStripMenuItem validateToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem showSourceToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem openInIEToolStripMenuItem;
 		private System.Windows.Forms.ToolStripButton toolStripButton2;
 		private System.Windows.Forms.ToolStripButton toolStripButton3;
@@ -569,12 +569,12 @@ namespace BatchHTMLValidator
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-			this.validateToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.copyURLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.showSourceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.openUrlToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.openInIEToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.copyErrorWarningsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.saveErrorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.copyURLToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.copyUrlToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.copyErrorsWarningsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.saveErrorsWarningsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.tabControl1.SuspendLayout();
 			this.tabPage1.SuspendLayout();
 			this.tabPage2.SuspendLayout();
@@ -731,28 +731,28 @@ namespace BatchHTMLValidator
 			// contextMenuStrip1
 			// 
 			this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.validateToolStripMenuItem,
-            this.copyURLToolStripMenuItem,
+            this.showSourceToolStripMenuItem,
+            this.openUrlToolStripMenuItem,
             this.openInIEToolStripMenuItem,
-            this.copyErrorWarningsToolStripMenuItem,
-            this.saveErrorToolStripMenuItem,
-            this.copyURLToolStripMenuItem1});
+            this.copyUrlToolStripMenuItem,
+            this.copyErrorsWarningsToolStripMenuItem,
+            this.saveErrorsWarningsToolStripMenuItem});
 			this.contextMenuStrip1.Name = "contextMenuStrip1";
 			resources.ApplyResources(this.contextMenuStrip1, "contextMenuStrip1");
 			// 
 			// c2BValidateToolStripMenuItem
 			// 
-			this.validateToolStripMenuItem.Image = global::Licensing.AppResources.edit;
-			this.validateToolStripMenuItem.Name = "c2BValidateToolStripMenuItem";
-			resources.ApplyResources(this.validateToolStripMenuItem, "c2BValidateToolStripMenuItem");
-			this.validateToolStripMenuItem.Click += new System.EventHandler(this.showSource_Click);
+			this.showSourceToolStripMenuItem.Image = global::Licensing.AppResources.edit;
+			this.showSourceToolStripMenuItem.Name = "c2BValidateToolStripMenuItem";
+			resources.ApplyResources(this.showSourceToolStripMenuItem, "c2BValidateToolStripMenuItem");
+			this.showSourceToolStripMenuItem.Click += new System.EventHandler(this.showSource_Click);
 			// 
-			// copyURLToolStripMenuItem
+			// openUrlToolStripMenuItem
 			// 
-			this.copyURLToolStripMenuItem.Image = global::Licensing.AppResources.flash;
-			this.copyURLToolStripMenuItem.Name = "copyURLToolStripMenuItem";
-			resources.ApplyResources(this.copyURLToolStripMenuItem, "copyURLToolStripMenuItem");
-			this.copyURLToolStripMenuItem.Click += new System.EventHandler(this.openUrl_Click);
+			this.openUrlToolStripMenuItem.Image = global::Licensing.AppResources.flash;
+			this.openUrlToolStripMenuItem.Name = "openUrlToolStripMenuItem";
+			resources.ApplyResources(this.openUrlToolStripMenuItem, "openUrlToolStripMenuItem");
+			this.openUrlToolStripMenuItem.Click += new System.EventHandler(this.openUrl_Click);
 			// 
 			// openInIEToolStripMenuItem
 			// 
@@ -760,25 +760,25 @@ namespace BatchHTMLValidator
 			resources.ApplyResources(this.openInIEToolStripMenuItem, "openInIEToolStripMenuItem");
 			this.openInIEToolStripMenuItem.Click += new System.EventHandler(this.openInIE_Click);
 			// 
-			// copyErrorWarningsToolStripMenuItem
+			// copyUrlToolStripMenuItem
 			// 
-			this.copyErrorWarningsToolStripMenuItem.Image = global::Licensing.AppResources.copy;
-			this.copyErrorWarningsToolStripMenuItem.Name = "copyErrorWarningsToolStripMenuItem";
-			resources.ApplyResources(this.copyErrorWarningsToolStripMenuItem, "copyErrorWarningsToolStripMenuItem");
-			this.copyErrorWarningsToolStripMenuItem.Click += new System.EventHandler(this.copyUrl_Click);
+			this.copyUrlToolStripMenuItem.Image = global::Licensing.AppResources.copy;
+			this.copyUrlToolStripMenuItem.Name = "copyUrlToolStripMenuItem";
+			resources.ApplyResources(this.copyUrlToolStripMenuItem, "copyUrlToolStripMenuItem");
+			this.copyUrlToolStripMenuItem.Click += new System.EventHandler(this.copyUrl_Click);
 			// 
-			// saveErrorToolStripMenuItem
+			// copyErrorsWarningsToolStripMenuItem
 			// 
-			this.saveErrorToolStripMenuItem.Name = "saveErrorToolStripMenuItem";
-			resources.ApplyResources(this.saveErrorToolStripMenuItem, "saveErrorToolStripMenuItem");
-			this.saveErrorToolStripMenuItem.Click += new System.EventHandler(this.copyErrorsWarnings_Click);
+			this.copyErrorsWarningsToolStripMenuItem.Name = "copyErrorsWarningsToolStripMenuItem";
+			resources.ApplyResources(this.copyErrorsWarningsToolStripMenuItem, "copyErrorsWarningsToolStripMenuItem");
+			this.copyErrorsWarningsToolStripMenuItem.Click += new System.EventHandler(this.copyErrorsWarnings_Click);
 			// 
-			// copyURLToolStripMenuItem1
+			// saveErrorsWarningsToolStripMenuItem
 			// 
-			this.copyURLToolStripMenuItem1.Image = global::Licensing.AppResources.disk_blue;
-			this.copyURLToolStripMenuItem1.Name = "copyURLToolStripMenuItem1";
-			resources.ApplyResources(this.copyURLToolStripMenuItem1, "copyURLToolStripMenuItem1");
-			this.copyURLToolStripMenuItem1.Click += new System.EventHandler(this.saveErrors_Click);
+			this.saveErrorsWarningsToolStripMenuItem.Image = global::Licensing.AppResources.disk_blue;
+			this.saveErrorsWarningsToolStripMenuItem.Name = "saveErrorsWarningsToolStripMenuItem";
+			resources.ApplyResources(this.saveErrorsWarningsToolStripMenuItem, "saveErrorsWarningsToolStripMenuItem");
+			this.saveErrorsWarningsToolStripMenuItem.Click += new System.EventHandler(this.saveErrors_Click);
 			// 
 			// frmValidationResult
 			// 
