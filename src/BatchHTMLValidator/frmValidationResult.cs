@@ -160,7 +160,7 @@ namespace BatchHTMLValidator
 				}
 				int errorIndex = 0;
 				int warningIndex = 0;
-				bool selectedIsError = false;
+				bool selectedIsWarning = false;
 				for (int f = 0;f < parentNode.Nodes.Count;f++)
 				{
 					// The position is counted only among children of the same kind, found by
@@ -171,7 +171,7 @@ namespace BatchHTMLValidator
 					{
 						if (parentNode.Nodes[f] == node)
 						{
-							selectedIsError = false;
+							selectedIsWarning = false;
 							break;
 						}
 						errorIndex++;
@@ -180,13 +180,13 @@ namespace BatchHTMLValidator
 					{
 						if (parentNode.Nodes[f] == node)
 						{
-							selectedIsError = true;
+							selectedIsWarning = true;
 							break;
 						}
 						warningIndex++;
 					}
 				}
-				GetFileText(i, selectedIsError?warningIndex:errorIndex,!selectedIsError);
+				GetFileText(i, selectedIsWarning?warningIndex:errorIndex,!selectedIsWarning);
 			}
 			finally
 			{
