@@ -558,7 +558,7 @@ namespace BatchHTMLValidator
 			this.lblFile = new System.Windows.Forms.Label();
 			this.details_tb = new System.Windows.Forms.RichTextBox();
 			this.listView1 = new System.Windows.Forms.ListView();
-			this.columnHeader1 = (System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader());
+			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.richTextBox1 = new System.Windows.Forms.RichTextBox();
 			this.button1 = new System.Windows.Forms.Button();
 			this.label2 = new System.Windows.Forms.Label();
