@@ -232,8 +232,8 @@ namespace BatchHTMLValidator
 			text = text.Replace("\n\r", "\n");
 			text = text.Replace("\r", "\n");
 			text = text.Replace("\n", System.Environment.NewLine);
-			string t = System.Environment.NewLine;
-			lineRegex = new Regex(".*(?:\\([0-9]+[.,][0-9]+\\):[?]" + t + "|\\<[?]" + t + "|\\[[?]" + t + "|" + t + ")");
+			string newLine = System.Environment.NewLine;
+			lineRegex = new Regex(".*(?:\\([0-9]+[.,][0-9]+\\):[?]" + newLine + "|\\<[?]" + newLine + "|\\[[?]" + newLine + "|" + newLine + ")");
 			var matches= lineRegex.Matches(text);
 			var lineStarts = new List<int>();
 			lineStarts.Add(0);
