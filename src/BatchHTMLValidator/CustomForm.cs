@@ -60,7 +60,7 @@ namespace BatchHTMLValidator
                 this.Invalidate();
             }
         }
-        void frm_Protected_Activated (object send, EventArgs e)
+        void CustomForm_Activated(object sender, EventArgs e)
         {
             this.Invalidate();
         }
@@ -82,7 +82,7 @@ namespace BatchHTMLValidator
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = Licensing.StringTable.GetString(858);
-            this.Activated += new System.EventHandler(this.frm_Protected_Activated);
+            this.Activated += new System.EventHandler(this.CustomForm_Activated);
             this.ResumeLayout(false);
 
         }
