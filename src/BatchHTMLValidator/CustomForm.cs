@@ -50,7 +50,7 @@ namespace BatchHTMLValidator
             }
             catch (Exception ex)
             {
-                Licensing.ErrorLog.error(ex);
+                Licensing.ErrorLog.Log(ex);
             }
             finally
             {

@@ -13,10 +13,5 @@ namespace Licensing
 		{
 			File.AppendAllText(Path.Combine(Application.StartupPath, "error.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + ex + Environment.NewLine);
 		}
-
-		public static void error(Exception ex)
-		{
-			Log(ex);
-		}
 	}
 }
